@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Newtonsoft.Json;
+using System;
+using PELDENOR;
+
+[Serializable]
+public class UIPanelInfo : ISerializationCallbackReceiver
+{
+    [NonSerialized]
+    public UIPanelType panelType;
+    public string panelTypeString;
+    public string path;
+    public void OnAfterDeserialize()
+    {
+        // Enum.Parse throws if the string names no UIPanelType member. panelType is rebuilt after
+        // every deserialize.
+        UIPanelType panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
+        this.panelType = panelType;
+    }
+    public void OnBeforeSerialize()
+    {
+
+    }
+}
