@@ -15,10 +15,12 @@ public static class MathTools
     public static Vector3 BezierValue(float t, Vector3[] points)
     {
         // Each pass k blends neighbouring points by t, leaving n-k points, and after n-1 passes
-        // temp[0] lies on the curve. For example, (0,0,0) and (10,0,0) at t = 0.25 give (2.5,0,0).
+        // temp[0] lies on the curve; a single point is the curve itself. For example, (0,0,0) and
+        // (10,0,0) at t = 0.25 give (2.5,0,0).
         if (points.Length < 1) throw new ArgumentOutOfRangeException();
         Int32 n = points.Length;
         Vector3[] temp = new Vector3[n];
+        temp[0] = points[0];
 
         for (int k = 1; k < n; k++)
         {

@@ -212,9 +212,9 @@ public class UWAEntity : MonoBehaviour
         if (durTime <= time)
         {
             durTime += Time.deltaTime;
-            // Spreads CircleNum times 180 degrees over time. For example, CircleNum 2 over 4 s
-            // turns 90 degrees per second.
-            float speed = CircleNum * 180 / time * Time.deltaTime;
+            // Spreads CircleNum times 360 degrees over time. For example, CircleNum 2 over 4 s
+            // turns 180 degrees per second.
+            float speed = CircleNum * 360 / time * Time.deltaTime;
             if (Dir == 0)
             {
                 transform.RotateAround(Point, Vector3.up, speed);
@@ -232,12 +232,11 @@ public class UWAEntity : MonoBehaviour
         // y. For example, [16, 1] gives 1*256+16 = 272.
         int a = dataSequence[1] * 256 + dataSequence[0];
         int b = dataSequence[3] * 256 + dataSequence[2];
-        int c = dataSequence[5] * 256 + dataSequence[4];
-        // Only order 10 uses the stored height. Other orders keep the current height, truncated to
-        // an int.
+        float c = dataSequence[5] * 256 + dataSequence[4];
+        // Only order 10 uses the stored height. Other orders keep the current height as it is.
         if (NetData.cmdSequence[id][Preview.UWA_CurrentStep[id]] != 10)
         {
-            c = (int)transform.position.y;
+            c = transform.position.y;
         }
         Vector3 pos = new Vector3(b, c, a);
         return pos;
