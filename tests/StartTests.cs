@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using PELDENOR;
@@ -106,7 +107,7 @@ public class StartTests
     }
 
     [Fact]
-    public void ConnectSwitchesToNetPreviewAndQuitDisconnects()
+    public void ConnectFliesServerShowAndQuitDisconnects()
     {
         TcpListener server = new TcpListener(IPAddress.Loopback, 20191);
         server.Start();
@@ -116,10 +117,14 @@ public class StartTests
             Host.Line("click Connect");
             using (TcpClient client = server.AcceptTcpClient())
             {
+                byte[] show = Encoding.UTF8.GetBytes(File.ReadAllText(Show).Replace("\n", "") + "\n");
+                client.GetStream().Write(show, 0, show.Length);
                 Answer(() => Facde.M_Network.IsConnect);
                 Assert.Null(StartPanel());
                 Assert.Equal(ENUM_ReadState.NET, Facde.M_Procedure.GetProcedure<PreviewProdure>().ReadState);
-                Assert.True(Facde.M_Network.IsConnect);
+                Host.Line("run 3.1");
+                PreviewTests.At(GlobalVariable.UWA_EntityArray[0], 0, 10, 0);
+                PreviewTests.At(GlobalVariable.UWA_EntityArray[1], 0, 8, 0);
                 Host.Line("quit");
                 Assert.False(Facde.M_Network.IsConnect);
                 client.ReceiveTimeout = 5000;
