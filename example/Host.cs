@@ -67,6 +67,12 @@ public static class Host
         start.ConnectButton = startPanel.AddNewChild(null, "Connect").AddComponent<Button>();
         start.ReaderButton = startPanel.AddNewChild(null, "Reader").AddComponent<Button>();
         start.QuitButton = startPanel.AddNewChild(null, "Quit").AddComponent<Button>();
+
+        GameObject playBackPanel = Prefab("UIPanel/PlayBackPanel");
+        playBackPanel.AddComponent<CanvasGroup>();
+        PlayBackPanelLogic playBack = playBackPanel.AddComponent<PlayBackPanelLogic>();
+        playBack.PlayBackButton = playBackPanel.AddNewChild(null, "PlayBack").AddComponent<Button>();
+        playBack.ProgressScrollbar = playBackPanel.AddNewChild(null, "Progress").AddComponent<Scrollbar>();
     }
 
     private static GameObject Prefab(string path)
