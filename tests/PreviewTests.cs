@@ -8,13 +8,13 @@ using Xunit;
 /// </summary>
 public class PreviewTests
 {
-    public static void At(GameObject uwa, float x, float y, float z)
+    internal static void At(GameObject uwa, float x, float y, float z)
     {
         Vector3 position = uwa.transform.position;
         Assert.Equal(new[] { x, y, z }, new[] { position.x, position.y, position.z }, (a, b) => Math.Abs(a - b) < 0.05f);
     }
 
-    public static Color Light(GameObject uwa)
+    internal static Color Light(GameObject uwa)
     {
         return uwa.transform.Find("2").Find("colorLight").GetComponent<Light>().color;
     }

@@ -23,7 +23,7 @@ public class StartTests
     /// <summary>
     /// 搭建场景，逐行输入，返回输出
     /// </summary>
-    public static string Run(string input)
+    internal static string Run(string input)
     {
         StringWriter output = new StringWriter();
         Console.SetOut(output);
@@ -32,7 +32,7 @@ public class StartTests
         return output.ToString();
     }
 
-    public static int Count(string output, string line)
+    internal static int Count(string output, string line)
     {
         return Regex.Matches(output, "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline).Count;
     }
@@ -45,7 +45,7 @@ public class StartTests
     /// <summary>
     /// 连接结果在之后的帧里到来：逐帧等待，最多5秒
     /// </summary>
-    public static void Answer(Func<bool> answered)
+    internal static void Answer(Func<bool> answered)
     {
         for (int i = 0; i < 50 && !answered(); i++)
         {
