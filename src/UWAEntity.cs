@@ -161,6 +161,8 @@ public class UWAEntity : MonoBehaviour
         // leaves the time until the command is due, and 0.1 s is added as a margin.
         Gaptime = NetData.timeSequence[id][Preview.UWA_CurrentStep[id]] / 10 - Preview.TimeTag + 0.1f;
         StartPos = transform.position;
+        // An order that sets no target of its own holds the drone where it is.
+        TargetPos = StartPos;
 
         CurrentOrder = NetData.cmdSequence[id][Preview.UWA_CurrentStep[id]];
         AnalysisOrder(CurrentOrder);

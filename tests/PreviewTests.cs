@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using PELDENOR.GameFacde;
 using UnityEngine;
 using Xunit;
@@ -59,5 +60,17 @@ public class PreviewTests
         float end = preview.TimeTag;
         Host.Line("run 1");
         Assert.Equal(end, preview.TimeTag);
+    }
+
+    [Fact]
+    public void OrderWithoutTargetAfterOrbitHoldsTheDroneOnItsOrbit()
+    {
+        string show = Path.Combine(Path.GetTempPath(), "orbit.json");
+        File.WriteAllText(show, "{\"cmdSequence\":[[0,1,3,12,4,2]],\"dataSequence\":[[[],[6,0],[0,0,4,0,0,0],[0,0,0,0,0,0,1,0,0],[],[0,0]]],"
+            + "\"timeSequence\":[[5,20,40,80,100,120]],\"colorTime\":[[0]],\"color\":[[[255,255,255]]]}");
+        StartTests.Run("run 0.1\nclick Reader\n" + show + "\nrun 10\n");
+        GameObject uwa = GlobalVariable.UWA_EntityArray[0];
+        Assert.Equal(4, Radius(uwa), 0.01f);
+        Assert.Equal(6, uwa.transform.position.y, 0.05f);
     }
 }
