@@ -26,12 +26,12 @@ public class PrefabsPool : MonoBehaviour
     }
     public void OnUWASpwan(GameObject obj)
     {
-        Material _material = new Material(Shader.Find("Hidden/AlphaSelfIllum"));
-        Debug.Log(_material);
-        // Only a child "2" still using the default material instance gets the new material, so a
-        // material set on the prefab is kept.
+        // Only a child "2" still using the default material instance gets a new material, so a
+        // material set on the prefab is kept and none is made for nothing.
         if (obj.transform.Find("2").GetComponent<Renderer>().material.name == "Default-Material (Instance)")
         {
+            Material _material = new Material(Shader.Find("Hidden/AlphaSelfIllum"));
+            Debug.Log(_material);
             obj.transform.Find("2").GetComponent<Renderer>().material = _material;
         }
 
