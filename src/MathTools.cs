@@ -18,7 +18,7 @@ public static class MathTools
         // temp[0] lies on the curve; a single point is the curve itself. For example, (0,0,0) and
         // (10,0,0) at t = 0.25 give (2.5,0,0).
         if (points.Length < 1) throw new ArgumentOutOfRangeException();
-        Int32 n = points.Length;
+        int n = points.Length;
         Vector3[] temp = new Vector3[n];
         temp[0] = points[0];
 
@@ -29,16 +29,16 @@ public static class MathTools
                 if (k == 1)
                 {
                     //如果当前计算的k等于1，则当前的定点集从Point取值
-                    temp[i].x = (float)(points[i].x * (1 - t) + points[i + 1].x * t);
-                    temp[i].y = (float)(points[i].y * (1 - t) + points[i + 1].y * t);
-                    temp[i].z = (float)(points[i].z * (1 - t) + points[i + 1].z * t);
+                    temp[i].x = points[i].x * (1 - t) + points[i + 1].x * t;
+                    temp[i].y = points[i].y * (1 - t) + points[i + 1].y * t;
+                    temp[i].z = points[i].z * (1 - t) + points[i + 1].z * t;
                 }
                 else
                 {
                     //如果当前计算的k不等于1，则当前的定点集为temp[i, temp[i + 1]
-                    temp[i].x = (float)(temp[i].x * (1 - t) + temp[i + 1].x * t);
-                    temp[i].y = (float)(temp[i].y * (1 - t) + temp[i + 1].y * t);
-                    temp[i].z = (float)(temp[i].z * (1 - t) + temp[i + 1].z * t);
+                    temp[i].x = temp[i].x * (1 - t) + temp[i + 1].x * t;
+                    temp[i].y = temp[i].y * (1 - t) + temp[i + 1].y * t;
+                    temp[i].z = temp[i].z * (1 - t) + temp[i + 1].z * t;
                 }
             }
         }
