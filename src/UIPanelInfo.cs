@@ -15,8 +15,7 @@ public class UIPanelInfo : ISerializationCallbackReceiver
     {
         // Enum.Parse throws if the string names no UIPanelType member. panelType is rebuilt after
         // every deserialize.
-        UIPanelType panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
-        this.panelType = panelType;
+        panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
     }
     public void OnBeforeSerialize()
     {
