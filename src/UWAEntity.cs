@@ -70,9 +70,9 @@ public class UWAEntity : MonoBehaviour
         UWA_EntityLightExecuteAction = new NWAction(GetUWADataColorForSelf);
         UWA_PlayBackOnScrobarAciton = ScrollbarPlayBack;
         UWA_PlayBackPreviewAciton = SetPlayBackPreviewData;
-        Transform m_transfrom = transform.Find("2");
-        _material = m_transfrom.GetComponent<Renderer>().material;
-        _light = m_transfrom.Find("colorLight").GetComponent<Light>();
+        Transform body = transform.Find("2");
+        _material = body.GetComponent<Renderer>().material;
+        _light = body.Find("colorLight").GetComponent<Light>();
     }
     private void LateUpdate()
     {
@@ -232,16 +232,15 @@ public class UWAEntity : MonoBehaviour
         List<int> dataSequence = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]];
         // Each coordinate is two bytes, low byte first: bytes 0-1 give z, 2-3 give x and 4-5 give
         // y. For example, [16, 1] gives 1*256+16 = 272.
-        int a = dataSequence[1] * 256 + dataSequence[0];
-        int b = dataSequence[3] * 256 + dataSequence[2];
-        float c = dataSequence[5] * 256 + dataSequence[4];
+        int z = dataSequence[1] * 256 + dataSequence[0];
+        int x = dataSequence[3] * 256 + dataSequence[2];
+        float y = dataSequence[5] * 256 + dataSequence[4];
         // Only order 10 uses the stored height. Other orders keep the current height as it is.
         if (NetData.cmdSequence[id][Preview.UWA_CurrentStep[id]] != 10)
         {
-            c = transform.position.y;
+            y = transform.position.y;
         }
-        Vector3 pos = new Vector3(b, c, a);
-        return pos;
+        return new Vector3(x, y, z);
     }
     /// <summary>
     ////获取旋转方向
@@ -251,8 +250,7 @@ public class UWAEntity : MonoBehaviour
     public int GetDir(int id)
     {
         // Byte 8 holds the direction, and 0 means clockwise.
-        int clockWise = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][8];
-        return clockWise;
+        return NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][8];
     }
 
     /// <summary>
@@ -265,8 +263,8 @@ public class UWAEntity : MonoBehaviour
         Vector3 pos = transform.position;
         List<int> dataSequence = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]];
         // The height comes from bytes 0-1, low byte first. x and z stay at the current position.
-        int c = dataSequence[1] * 256 + dataSequence[0];
-        pos = new Vector3(pos.x, c, pos.z);
+        int height = dataSequence[1] * 256 + dataSequence[0];
+        pos = new Vector3(pos.x, height, pos.z);
         return pos;
     }
     /// <summary>
@@ -276,38 +274,35 @@ public class UWAEntity : MonoBehaviour
     {
         Vector3 pos = transform.position;
         List<int> dataSequence = NetData.dataSequence[id][index];
-        int c = dataSequence[1] * 256 + dataSequence[0];
-        pos = new Vector3(pos.x, c, pos.z);
+        int height = dataSequence[1] * 256 + dataSequence[0];
+        pos = new Vector3(pos.x, height, pos.z);
         return pos;
     }
     //获取旋转圈心点
     public Vector3 GetCirclePoint(int id)
     {
-        Vector3 circlePoint = GetPos(id);
-        return circlePoint;
+        return GetPos(id);
     }
     //获取旋转圈数
     public int GetCircleNum(int id)
     {
-        int circleNum = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][6];
-        return circleNum;
+        return NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][6];
     }
     //获取螺旋上升高度
     public float GetSpiralUpHight(int id)
     {
         // The spiral end height comes from bytes 6-7, low byte first.
-        float hight = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][7] * 256 +
-                      NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][6];
-        return hight;
+        return NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][7] * 256 +
+               NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][6];
     }
 
     public Vector3 GetSpiralUpCirclePoint()
     {
-        float a = transform.position.y;
+        float y = transform.position.y;
         // x comes from bytes 2-3 and z from bytes 0-1, as in GetPos. y is the current height.
-        float b = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][3] * 256 + NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][2];
-        float c = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][1] * 256 + NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][0];
-        return new Vector3(b, a, c);
+        float x = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][3] * 256 + NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][2];
+        float z = NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][1] * 256 + NetData.dataSequence[id][Preview.UWA_CurrentStep[id]][0];
+        return new Vector3(x, y, z);
     }
 
     /// <summary>
@@ -396,11 +391,11 @@ public class UWAEntity : MonoBehaviour
                 transform.RotateAround(Point, Vector3.up, -speed);
             }
 
-            Vector3 newVector3 = transform.position;
+            Vector3 pos = transform.position;
             // Lerp clamps at endY once durTime exceeds time.
-            newVector3.y = Mathf.Lerp(orginY, endY
+            pos.y = Mathf.Lerp(orginY, endY
                 , durTime / time);
-            transform.position = newVector3;
+            transform.position = pos;
         }
     }
 
@@ -435,7 +430,7 @@ public class UWAEntity : MonoBehaviour
 
     public void RecordDataOnce()
     {
-        UWA_RecordData UWA_RecordData=new UWA_RecordData {
+        UWA_RecordDatas.Add(new UWA_RecordData {
             RecordTime=Preview.TimeTag,
             RecordTargetPos= TargetPos,
             RecordtimeDifference= Gaptime,
@@ -443,10 +438,7 @@ public class UWAEntity : MonoBehaviour
             RecordUWALight= CurrentColor,
             RecordUWAPos=transform.position,
             RecordCurrentStep = Preview.UWA_CurrentStep[id]
-        };
-
-
-        UWA_RecordDatas.Add(UWA_RecordData);
+        });
     }
 
     public void ScrollbarPlayBack(float _index)
@@ -477,8 +469,7 @@ public class UWAEntity : MonoBehaviour
         }
         else
         {
-            int _index = Preview.UWA_Data.dataSequence[id].Count - 1;
-            Vector3 pos = GetHight(id,_index);
+            Vector3 pos = GetHight(id, Preview.UWA_Data.dataSequence[id].Count - 1);
             if (transform.position.y <= pos.y)
             {
                 GlobalVariable.PreviewLock = true;
