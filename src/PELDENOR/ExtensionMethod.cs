@@ -55,8 +55,8 @@ namespace PELDENOR
             }
             // An existing child with that name is reused only when no child is passed. The result
             // is always renamed to childName.
-            GameObject child2 = trans.Find(childName)?.gameObject;
-            child = child ?? child2 ?? new GameObject();
+            GameObject existing = trans.Find(childName)?.gameObject;
+            child = child ?? existing ?? new GameObject();
             child.transform.SetParent(trans);
             child.name = childName;
 
