@@ -35,9 +35,9 @@ public class PrefabsPool : MonoBehaviour
             obj.transform.Find("2").GetComponent<Renderer>().material = _material;
         }
 
-        UWAEntity uWAEntity = obj.GetComponent<UWAEntity>();
+        UWAEntity entity = obj.GetComponent<UWAEntity>();
         // Spawned drones start with a black light.
-        uWAEntity.CurrentColor = Color.black;
+        entity.CurrentColor = Color.black;
 
     }
 }
